@@ -12,7 +12,6 @@ public static class Example {
     public static BikesShopManager Shop;
     public static GameObject Player;
     static List<CanvasGroup> Screens = new List<CanvasGroup> ();
-    static Color Grey = new Color (69f / 255f, 69f / 255f, 69f / 255f);
     const string HELP = "commands: play, shop, settings, stats, pause, menu, resume, home, buy, close, bike N, tap, ride N, wait N, escape";
 
     static GameObject Make (string name, Transform parent = null, float x = 0f, float y = 0f, string tag = "Untagged") {
@@ -128,7 +127,7 @@ public static class Example {
         Shop.NewBikeImage = Picture (Shop.NewBikePanel.transform, "New_Bike", Color.white);
         for (int bikeI = 0; bikeI < 3; bikeI++) {
             Transform bike = Make ("Bike_" + bikeI, Shop.transform).transform;
-            Color shade = bikeI == 0 ? Color.white : Grey;
+            Color shade = bikeI == 0 ? Color.white : new Color (0.27f, 0.27f, 0.27f);
             Picture (bike, "Card", Color.white);
             Picture (bike, "Bike_" + bikeI, shade).gameObject.AddComponent<Button> ();
             Picture (bike, "Frame", shade);
@@ -146,6 +145,19 @@ public static class Example {
     // Runs one typed command and the frames after it; false for an unknown one.
     public static bool Do (string command) {
         string[] words = command.Split (' ', StringSplitOptions.RemoveEmptyEntries);
+        // A button answers only on the screen that holds it, as on the phone.
+        CanvasGroup screen = words.FirstOrDefault () switch {
+            "play" or "shop" or "settings" or "stats" => CM.MENU_CG,
+            "menu" => new[] { CM.SHOP_CG, CM.SETTINGS_CG, CM.STATS_CG }.FirstOrDefault (s => s.interactable) ?? CM.SHOP_CG,
+            "pause" => CM.GAME_CG,
+            "resume" or "home" => CM.PAUSE_CG,
+            "buy" or "bike" => CM.SHOP_CG,
+            "close" => Shop.NewBikePanel,
+            _ => null
+        };
+        if (screen != null && !screen.interactable) {
+            words = new[] { "wait", "0" };
+        }
         int n = words.Length == 2 && int.TryParse (words[1], out int number) ? number : -1;
         switch (words.Length == 0 ? "" : words[0] + (n < 0 ? "" : " N")) {
             case "play": case "resume": GC.SetGame (); break;

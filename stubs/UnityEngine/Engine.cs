@@ -18,7 +18,6 @@ public static class Engine {
 
     public static void Clear () {
         objects.Clear ();
-        destroyed.Clear ();
         invokes.Clear ();
         contacts.Clear ();
         time = 0f;
@@ -29,7 +28,7 @@ public static class Engine {
     }
 
     public static void Frame () {
-        List<MonoBehaviour> behaviours = Live<MonoBehaviour> ().Where (b => b.enabled).ToList ();
+        List<MonoBehaviour> behaviours = Live<MonoBehaviour> ();
         foreach (MonoBehaviour behaviour in behaviours.Where (b => !b.started)) {
             behaviour.started = true;
             behaviour.Call ("Start");
@@ -71,7 +70,7 @@ public static class Engine {
         foreach (Collider2D a in colliders) {
             Rigidbody2D body = a.GetComponentInParent<Rigidbody2D> ();
             foreach (Collider2D b in colliders) {
-                if (body != null && b.GetComponentInParent<Rigidbody2D> () != body && !touching.Contains ((b, a)) && a.Overlaps (b)) {
+                if (body != null && b.GetComponentInParent<Rigidbody2D> () != body && a.Overlaps (b)) {
                     touching.Add ((a, b));
                 }
             }

@@ -48,7 +48,7 @@ public class GameObject : Object {
     public static GameObject FindGameObjectWithTag (string tag) => Engine.objects.FirstOrDefault (o => o.tag == tag && o.activeInHierarchy);
 
     public void SendMessage (string methodName, object value) {
-        foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour> ().ToList ()) {
+        foreach (MonoBehaviour behaviour in components.OfType<MonoBehaviour> ()) {
             behaviour.Call (methodName, value);
         }
     }
@@ -100,12 +100,6 @@ public class MonoBehaviour : Behaviour {
     internal void Call (string methodName, object value = null) {
         MethodInfo method = GetType ().GetMethod (methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
         method?.Invoke (this, BindingFlags.DoNotWrapExceptions, null, method.GetParameters ().Length == 0 ? null : new[] { value }, null);
-    }
-
-    internal override Component CopyTo (GameObject owner) {
-        MonoBehaviour copy = (MonoBehaviour)base.CopyTo (owner);
-        copy.started = false;
-        return copy;
     }
 }
 

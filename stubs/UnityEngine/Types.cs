@@ -14,7 +14,7 @@ public struct Vector2 {
     }
 
     public float magnitude => (float)Math.Sqrt (x * x + y * y);
-    public static Vector2 zero => new Vector2 (0f, 0f);
+    public static Vector2 zero => new ();
     public static Vector2 right => new Vector2 (1f, 0f);
 
     public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
@@ -35,7 +35,7 @@ public struct Vector3 {
         this.z = z;
     }
 
-    public static Vector3 zero => new Vector3 (0f, 0f, 0f);
+    public static Vector3 zero => new ();
 
     public static Vector3 operator + (Vector3 a, Vector3 b) => new Vector3 (a.x + b.x, a.y + b.y, a.z + b.z);
     public static Vector3 operator - (Vector3 a, Vector3 b) => new Vector3 (a.x - b.x, a.y - b.y, a.z - b.z);
@@ -46,7 +46,7 @@ public struct Vector3 {
 }
 
 public struct Quaternion {
-    public static Quaternion identity => new Quaternion ();
+    public static Quaternion identity => new ();
 }
 
 public struct Color {
