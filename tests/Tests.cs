@@ -126,9 +126,10 @@ public class Tests {
         Play ("escape", "resume");
         Assert.False (Application.quitting);
         In (GameState.GAME);
+        float x = Example.Player.transform.position.x;
         Play ("pause", "home");
         In (GameState.MENU);
-        Assert.Equal (1 + 3, Road.childCount);
+        Assert.True (Example.Player.transform.position.x < x);
     }
 
     [Fact]
