@@ -169,7 +169,7 @@ public class GameController : MonoBehaviour {
             if ((int)(Player.transform.position.x / 3f) > 0 && SCORE <= (int)(Player.transform.position.x / 3f)) {
                 SCORE = (int)(Player.transform.position.x / 3f);
             }
-            else {
+            else if ((int)(Player.transform.position.x / 3f) <= 0) {
                 SCORE = 0;
             }
 

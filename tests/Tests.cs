@@ -70,6 +70,9 @@ public class Tests {
         Assert.Equal (x + 4f, Camera.main.transform.position.x, 3);
         Assert.True (Camera.main.orthographicSize > 6f);
         Assert.NotEqual (Color.white, Example.Player.GetComponent<Renderer> ().material.color);
+        Example.Player.transform.position -= new Vector3 (6f, 0f, 0f);
+        Play ("wait 0");
+        Assert.Equal (bestScore, SCORE);
     }
 
     [Fact]

@@ -13,7 +13,6 @@ public class Object {
 
     public static T Instantiate<T> (T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object {
         GameObject clone = (original as GameObject).Clone (parent);
-        clone.name = original.name + "(Clone)";
         clone.transform.position = position;
         return clone as T;
     }

@@ -10,7 +10,6 @@ public class Image : Component {
     public Sprite sprite;
     public Color color = Color.white;
 
-    // Nothing to size without a renderer.
     public void SetNativeSize () {
     }
 }
@@ -25,7 +24,6 @@ public class Button : Component {
 
         public void AddListener (System.Action call) => listeners += call;
 
-        // The host's click.
         public void Invoke () => listeners?.Invoke ();
     }
 }
