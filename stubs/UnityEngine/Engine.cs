@@ -139,7 +139,6 @@ public static class Debug {
     public static void Log (object message) => Console.WriteLine (message);
 }
 
-// Kept as "key=value" lines in PlayerPrefs.txt, to last to the next launch.
 public static class PlayerPrefs {
 
     const string FILE = "PlayerPrefs.txt";
