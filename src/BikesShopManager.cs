@@ -95,9 +95,9 @@ public class BikesShopManager : MonoBehaviour {
             }
 
             int randomIndex = UnityEngine.Random.Range (1, Bikes.Length);
-            bool xx = false;
+            bool bikeUnlocked = false;
 
-            while (!xx) {
+            while (!bikeUnlocked) {
 
                 if (Bikes[randomIndex].transform.GetChild (4) != null && Bikes[randomIndex].transform.GetChild (4).gameObject.activeSelf) {
                     Bikes[randomIndex].transform.GetChild (4).gameObject.SetActive (false);
@@ -121,7 +121,7 @@ public class BikesShopManager : MonoBehaviour {
 
                     SNM.PlayUnlockedSound ();
 
-                    xx = true;
+                    bikeUnlocked = true;
 
                 }
                 else {
