@@ -22,7 +22,7 @@ public class GameController : MonoBehaviour {
     public static int GEMS;
     int previousGEMS;
 
-    static Color[] sBikeColous = new Color[] { new Color (255f / 255f,  235f / 255f,  59f / 255f), new Color (255f / 255f,  193f / 255f,  7f / 255f), new Color (255f / 255f, 152f / 255f, 0), new Color (255f / 255f,   87f / 255f,  34f / 255f), new Color (244f / 255f,  67f / 255f,  54f / 255f), new Color (233f / 255f,  30f / 255f,  99f / 255f), new Color (121f / 255f,  85f / 255f,  72f / 255f) };
+    static Color[] sBikeColours = new Color[] { new Color (255f / 255f,  235f / 255f,  59f / 255f), new Color (255f / 255f,  193f / 255f,  7f / 255f), new Color (255f / 255f, 152f / 255f, 0), new Color (255f / 255f,   87f / 255f,  34f / 255f), new Color (244f / 255f,  67f / 255f,  54f / 255f), new Color (233f / 255f,  30f / 255f,  99f / 255f), new Color (121f / 255f,  85f / 255f,  72f / 255f) };
     void Start () {
 
         TM = GetComponent<TextManager> ();
@@ -60,7 +60,7 @@ public class GameController : MonoBehaviour {
 
 
         //Reset Bike Color
-        Player.GetComponent<Renderer> ().material.color = sBikeColous[Random.Range(0, sBikeColous.Length)];
+        Player.GetComponent<Renderer> ().material.color = sBikeColours[Random.Range(0, sBikeColours.Length)];
 
         if (PlayerPrefs.GetInt ("FIRSTLAUNCH") == 1) {
 
